@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Toggles music or effects; the line object shows while the sound is muted.
+/// </summary>
+public class AudioButton : MonoBehaviour
+{
+	private bool active;
+	public bool forMusic;
+	public GameObject line;
+
+	public void Click()
+	{
+		// active begins false, so the first click unmutes and hides the line.
+		active = !active;
+		line.SetActive (!active);
+		if (forMusic)
+		{
+			if (active)
+			{
+				SoundManager.instance.UnMuteMusic ();
+			}
+			else
+			{
+				SoundManager.instance.MuteMusic ();
+			}
+		}
+		else
+		{
+			if (active)
+			{
+				SoundManager.instance.UnMuteFX ();
+			} 
+			else
+			{
+				SoundManager.instance.MuteFX ();
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ItemPricePanel : MonoBehaviour
+{
+	public Image Image;
+	public Text text;
+
+}
