@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class AudioButton : MonoBehaviour
 {
-	private bool active;
+	private bool active = true;
 	public bool forMusic;
 	public GameObject line;
 
 	public void Click()
 	{
-		// active begins false, so the first click unmutes and hides the line.
+		// active begins true, as the sound plays, so the first click mutes and shows the line.
 		active = !active;
 		line.SetActive (!active);
 		if (forMusic)

@@ -104,11 +104,9 @@ public class ItemSpawner : MonoBehaviour
 	public void spawnItem()
 	{
 
-		// getPooledObject is called twice, and both calls return the same object only while the
-		// pool is unchanged in between.
-		if (ObjectPooler.current.getPooledObject() != null) 
+		GameObject go = ObjectPooler.current.getPooledObject ();
+		if (go != null) 
 		{
-			GameObject go = ObjectPooler.current.getPooledObject ();
 			if (items.Count != 0) 
 			{
 				Vector2 lastItemLocation = items [items.Count - 1].gameObject.transform.position;
@@ -128,10 +126,12 @@ public class ItemSpawner : MonoBehaviour
 			item.Init (generatePrice(item));
 			item.LateStart ();
 
+			// A reused pooled item moves to the end of the list, so it is listed once and the next
+			// item is placed past it.
+			items.Remove (item);
 			items.Add (item);
 
-			// Each spawn adds listeners, and a reused pooled item is added again each time, so its
-			// stop and start calls repeat.
+			// Each spawn adds listeners, so a reused pooled item's stop and start calls repeat.
 			EventManager.startListening ("StopItemMovement", item.stopMovement);
 			EventManager.startListening ("StartItemMovement", item.startMovement);
 
@@ -154,6 +154,7 @@ public class ItemSpawner : MonoBehaviour
 
 	public void SetRoundPrefabs()
 	{
+		roundItemPrefabs.Clear ();
 		List <GameObject> tempPrefabList = new List<GameObject>();
 		foreach (GameObject itemPrefab in itemPrefab) 
 		{
