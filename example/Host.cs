@@ -168,17 +168,21 @@ public static class Host
 	{
 		string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		string said = "";
-		if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+		if (words.Length == 2 && words[0] == "wait" && Number(words[1], out float seconds))
 			for (int i = (int)Math.Round(seconds * 60); i > 0; i--)
 				Engine.Frame(1 / 60f);
-		else if (words.Length == 3 && words[0] == "click" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
-			&& float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+		else if (words.Length == 3 && words[0] == "click" && Number(words[1], out float x) && Number(words[2], out float y))
 			Engine.Click(x, y);
 		else if (words.Length == 2 && words[0] == "press")
 			said = Engine.Press(words[1]) ? "" : "no button " + words[1] + " to press\n";
 		else
 			said = "commands: wait S, click X Y, press NAME, quit\n";
 		return said + Engine.Screen() + "\n";
+	}
+
+	static bool Number(string word, out float value)
+	{
+		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 	}
 
 	public static void Main()
