@@ -107,11 +107,11 @@ public class ItemSpawner : MonoBehaviour
 		GameObject go = ObjectPooler.current.getPooledObject ();
 		if (go != null) 
 		{
-			if (items.Count != 0) 
+			if (items.Count != 0 && items [items.Count - 1].gameObject.activeSelf) 
 			{
 				Vector2 lastItemLocation = items [items.Count - 1].gameObject.transform.position;
-				// Each new item is placed 2 units past the last one in the list, so they do not
-				// overlap.
+				// Each new item is placed 2 units past the last one in the list while that one is
+				// still on the belt, so they do not overlap.
 				lastItemLocation.x = lastItemLocation.x + 2;
 				go.transform.position = lastItemLocation;
 			} 
@@ -131,7 +131,9 @@ public class ItemSpawner : MonoBehaviour
 			items.Remove (item);
 			items.Add (item);
 
-			// Each spawn adds listeners, so a reused pooled item's stop and start calls repeat.
+			// A reused pooled item's listeners are taken off first, so they are added once.
+			EventManager.stopListening ("StopItemMovement", item.stopMovement);
+			EventManager.stopListening ("StartItemMovement", item.startMovement);
 			EventManager.startListening ("StopItemMovement", item.stopMovement);
 			EventManager.startListening ("StartItemMovement", item.startMovement);
 
