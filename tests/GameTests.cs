@@ -48,7 +48,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J1_LoadingWaitsAboutTwoSecondsThenTheMenuShowsOverAStoppedBelt()
+	public void LoadingWaitsAboutTwoSecondsThenTheMenuShowsOverAStoppedBelt()
 	{
 		Host.Boot();
 		Assert.Contains("Loading: \"Loading\"", Run("wait 1.9"));
@@ -59,7 +59,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_PlayStartsRoundOneAndTheSpawner()
+	public void PlayStartsRoundOneAndTheSpawner()
 	{
 		string screen = Start("press Play");
 		Assert.DoesNotContain("Play: button", screen);
@@ -69,7 +69,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J3_PooledItemsRideTheBeltUntilOneReachesTheScanner()
+	public void PooledItemsRideTheBeltUntilOneReachesTheScanner()
 	{
 		Host.Boot();
 		Run("wait 2.1");
@@ -98,7 +98,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_TappingTheStoppedItemShowsItWithAPriceInsideItsRange()
+	public void TappingTheStoppedItemShowsItWithAPriceInsideItsRange()
 	{
 		string screen = Start("press Play", "click 1 0");
 		Item item = Checkout.instance.activeItem;
@@ -109,7 +109,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J5_KeypadTakesNoLeadingZeroFiveDigitsAtMostAndCancelDeletesOrCloses()
+	public void KeypadTakesNoLeadingZeroFiveDigitsAtMostAndCancelDeletesOrCloses()
 	{
 		Start("press Play", "click 1 0", "press Keypad");
 		Assert.Contains("Typed: \"2.50\"", Run("press 0", "press 2", "press 5", "press 0"));
@@ -124,7 +124,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J6_TheGuideListsTheRoundBlocksTapsAndTakesTurnsWithTheKeypad()
+	public void TheGuideListsTheRoundBlocksTapsAndTakesTurnsWithTheKeypad()
 	{
 		string screen = Start("press Play", "press Guide");
 		Assert.Equal(8, Count(screen, "PricePanel(Clone)"));
@@ -163,7 +163,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_BaggingJudgesTheShownPriceListsItAndRestartsTheBelt()
+	public void BaggingJudgesTheShownPriceListsItAndRestartsTheBelt()
 	{
 		Start("press Play", "click 1 0");
 		Item first = Checkout.instance.activeItem;
@@ -185,7 +185,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J8_TheHandsTurnThroughTheShiftWhoseEndClearsTheBeltAndShowsTheStats()
+	public void TheHandsTurnThroughTheShiftWhoseEndClearsTheBeltAndShowsTheStats()
 	{
 		Start("press Play", "wait 60");
 		Clock clock = UnityEngine.Object.FindObjectOfType<Clock>();
@@ -198,7 +198,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_TheFifthStrikeEndsTheGameAndStopsTheSpawner()
+	public void TheFifthStrikeEndsTheGameAndStopsTheSpawner()
 	{
 		string screen = Start("press Play");
 		for (int i = 0; i < 5; i++)
@@ -210,7 +210,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J10_NextClearsTheScannedListResetsTheClockAndPicksTenItems()
+	public void NextClearsTheScannedListResetsTheClockAndPicksTenItems()
 	{
 		Start("press Play", "click 1 0", "click 1 0", "wait 120");
 		Assert.Contains("ScannedPanel(Clone)", Run("wait 0"));
@@ -256,7 +256,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J11_MusicAndEffectsButtonsMuteAndUnmuteAndShowTheirLineWhileMuted()
+	public void MusicAndEffectsButtonsMuteAndUnmuteAndShowTheirLineWhileMuted()
 	{
 		string screen = Start("press Music");
 		Assert.Contains("Music: muted", screen);
@@ -271,7 +271,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J12_TheRoundStartScanKeysWrongBagAndRoundEndAreHeard()
+	public void TheRoundStartScanKeysWrongBagAndRoundEndAreHeard()
 	{
 		Host.Boot();
 		Assert.Contains("♪ music", Heard(() => Run("wait 3")));
