@@ -142,8 +142,7 @@ public class Checkout : MonoBehaviour
 	{
 		// Random.Range(1, 100) on ints gives 1 to 99: 49 even and 50 odd values, so a wrong price
 		// comes up slightly more than half the time.
-		int returnValue = Mathf.FloorToInt (Random.Range (1, 100));
-		if (returnValue % 2 == 0)  //50% chance of bad price 
+		if (Random.Range (1, 100) % 2 == 0)  //50% chance of bad price 
 		{
 			return false;
 		}

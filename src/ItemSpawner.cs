@@ -148,9 +148,7 @@ public class ItemSpawner : MonoBehaviour
 	public int generatePrice (Item item)
 	{
 		// This throws DivideByZeroException when priceMax equals priceMin.
-		int x = Mathf.FloorToInt((StoreManager.seed % (item.priceMax - item.priceMin)));
-		x = x + item.priceMin;
-		return x;
+		return StoreManager.seed % (item.priceMax - item.priceMin) + item.priceMin;
 
 	}
 
