@@ -40,7 +40,7 @@ public class GameManager : MonoBehaviour
 		roundTimer = maxRoundTimer;
 		// This scales real time to game time: with realTimeSeconds at 120, each real second is 240
 		// game seconds. A zero value makes this infinite.
-		timeScale = ((60.0f * 60.0f) * 8.0f) / realTimeSeconds;
+		timeScale = maxRoundTimer / realTimeSeconds;
 		points = 0;
 		strikes = 0;
 		currentRound = 0;
