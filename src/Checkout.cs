@@ -85,13 +85,13 @@ public class Checkout : MonoBehaviour
 		info.name = activeItem.name;
 		info.itemPrice = activeItem.getCurrentPrice ();
 		reciept.Add (info);
-		GameObject temp = Instantiate(prevScannedItem);
-		temp.transform.SetParent (prevScannedItemTransform);
-		temp.GetComponent<assignScannedItemPanel> ().itemImage.sprite = activeItem.gameObject.GetComponent<SpriteRenderer> ().sprite;
-		temp.GetComponent<assignScannedItemPanel> ().itemPrice.text = (info.itemPrice / 100.0).ToString ("#0.00");
+		GameObject scannedItem = Instantiate(prevScannedItem);
+		scannedItem.transform.SetParent (prevScannedItemTransform);
+		scannedItem.GetComponent<assignScannedItemPanel> ().itemImage.sprite = activeItem.gameObject.GetComponent<SpriteRenderer> ().sprite;
+		scannedItem.GetComponent<assignScannedItemPanel> ().itemPrice.text = (info.itemPrice / 100.0).ToString ("#0.00");
 		if (!correct) 
 		{
-			temp.GetComponent<assignScannedItemPanel> ().itemPrice.color = Color.red;
+			scannedItem.GetComponent<assignScannedItemPanel> ().itemPrice.color = Color.red;
 		}
 		// The layout is rebuilt before scrolling so that the new panel is counted when the list
 		// jumps to the bottom.
@@ -100,8 +100,8 @@ public class Checkout : MonoBehaviour
 		Canvas.ForceUpdateCanvases ();
 		activeItem.gameObject.SetActive (false);
 		activeItem = null;
-		scannedItems.Add (temp);
-		GameManager.instance.scannedItems.Add (temp);
+		scannedItems.Add (scannedItem);
+		GameManager.instance.scannedItems.Add (scannedItem);
 	}
 
 	/// <summary>

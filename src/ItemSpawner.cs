@@ -162,19 +162,19 @@ public class ItemSpawner : MonoBehaviour
 		}
 		// Round 0 uses 6 prefabs and round 1 uses 8; two more are added each round until all are
 		// used.
-		int x = (gameManager.currentRound * 2) + 6;
-		Debug.Log (x);
-		if (x > tempPrefabList.Count) 
+		int prefabCount = (gameManager.currentRound * 2) + 6;
+		Debug.Log (prefabCount);
+		if (prefabCount > tempPrefabList.Count) 
 		{
 			roundItemPrefabs = tempPrefabList;
 		} else 
 		{
 			// Picks without repeats by removing each chosen prefab from the temporary list.
-			for (int i = 0; i < x; i++)
+			for (int i = 0; i < prefabCount; i++)
 			{
-				int newPrefab = Random.Range (0, tempPrefabList.Count);
-				roundItemPrefabs.Add (tempPrefabList[newPrefab]);
-				tempPrefabList.RemoveAt (newPrefab);
+				int prefabIndex = Random.Range (0, tempPrefabList.Count);
+				roundItemPrefabs.Add (tempPrefabList[prefabIndex]);
+				tempPrefabList.RemoveAt (prefabIndex);
 			}
 		}
 	}

@@ -102,8 +102,8 @@ public class KeyPadInput : MonoBehaviour
 		{
 			for (int i = 0; i < stringInput.Count; i++) {
 				// The digits [1,2,5] give 1*100 + 2*10 + 5 = 125 cents.
-				int inputDisplayValue = (int)Mathf.Pow (10, stringInput.Count - i - 1);
-				buildInt = buildInt + (stringInput [i] * inputDisplayValue);
+				int placeValue = (int)Mathf.Pow (10, stringInput.Count - i - 1);
+				buildInt = buildInt + (stringInput [i] * placeValue);
 			}
 		}
 		Checkout.instance.UpdateValue (buildInt);
@@ -135,8 +135,8 @@ public class KeyPadInput : MonoBehaviour
 	{
 		int buildInt = 0;
 		for (int i = 0; i < stringInput.Count; i++) {
-			int inputDisplayValue = (int)Mathf.Pow (10, stringInput.Count - i - 1);
-			buildInt = buildInt + (stringInput[i]*inputDisplayValue);
+			int placeValue = (int)Mathf.Pow (10, stringInput.Count - i - 1);
+			buildInt = buildInt + (stringInput[i]*placeValue);
 		}
 		// Shows cents as currency; 125 shows as 1.25.
 		inputDisplay.text = (buildInt/100.0).ToString ("#0.00");
