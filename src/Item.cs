@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Has a price and a range, and moves along the belt while ableToMove is set.
+/// </summary>
 [ExecuteInEditMode]
 public class Item : MonoBehaviour 
 {
@@ -11,9 +14,6 @@ public class Item : MonoBehaviour
 	int currentPrice;
 	public bool ableToMove;
 
-	/// <summary>
-	/// Has a price and a range, and moves along the belt while ableToMove is set.
-	/// </summary>
 	itemHolder current;
 
 	/// <summary>
